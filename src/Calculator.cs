@@ -10,7 +10,7 @@ using TMPro;
 public class Calculator : MonoBehaviour
 {
     public TMP_Text display;
-    public MathManager gameManager;
+    public MathGameManager gameManager;
 
     private string expression = "";
     /// <summary>
