@@ -83,17 +83,12 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex)
         {
-            Load(sceneBuildIndex.ToString());
+            LoadScene(sceneBuildIndex.ToString());
         }
 
         public static void LoadScene(string sceneName)
         {
-            Load(sceneName);
-        }
-
-        private static void Load(string scene)
-        {
-            Console.WriteLine("LoadScene: " + scene);
+            Console.WriteLine("LoadScene: " + sceneName);
             sceneLoaded?.Invoke();
         }
     }
