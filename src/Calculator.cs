@@ -323,6 +323,17 @@ public class Calculator : MonoBehaviour
                 {
                     position++;
                 }
+
+                // A result may be written with an exponent, such as "1E-05", so an "E" with its
+                // sign and digits stays part of the number when the result is edited further.
+                if (position < text.Length && text[position] == 'E')
+                {
+                    position++;
+                    if (position < text.Length && (text[position] == '+' || text[position] == '-'))
+                        position++;
+                    while (position < text.Length && char.IsDigit(text[position]))
+                        position++;
+                }
                 
                 // No digits here means an operator, "%" or ")" sits where a number belongs, so the
                 // input is rejected.

@@ -137,5 +137,7 @@ public class CalculatorTests
         Assert.Contains("GameManager is not connected!", error.ToString());
         Assert.Equal("10", Press("* 2 ="));
         Assert.Equal("7", Press("7"));
+        Assert.Equal("1E-05", Press("C 1 / 1 0 0 0 0 0 ="));
+        Assert.Equal("1.00001", Press("+ 1 ="));
     }
 }
