@@ -83,6 +83,6 @@ public class MathGameManager : MonoBehaviour
 
     public void GoToFinal()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Final");
+        SceneManager.LoadScene("Final");
     }
 }

@@ -28,7 +28,7 @@ public class MathManager : MonoBehaviour
 
     public void GoToFinal()
     {
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Final");
+        SceneManager.LoadScene("Final");
     }
 
 }
