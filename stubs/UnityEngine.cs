@@ -93,9 +93,3 @@ namespace UnityEngine.SceneManagement
         }
     }
 }
-
-namespace UnityEngine.UI
-{
-    // Named by MenuManager's using; nothing in the scripts calls it.
-    public class Button : MonoBehaviour { }
-}
